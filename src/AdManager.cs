@@ -1,0 +1,40 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+using System;
+using System.Collections;
+
+public class AdManager : MonoBehaviour {
+
+	[SerializeField] string gameID = "YOUR_GAME_ID";
+
+	void Awake() {
+		Advertisement.Initialize(gameID, true);
+	}
+
+	/// <summary>
+	/// An empty zone becomes null so the ads API uses its default placement.
+	/// </summary>
+	public void ShowAd (string zone="") {
+
+		if(string.Equals(zone, string.Empty))
+			zone = null;
+		var options = new ShowOptions {
+		};
+	
+		if(Advertisement.IsReady(zone))
+			Advertisement.Show (zone, options);
+	}
+
+	IEnumerator waitforAd() {
+		float currentTimeScale = Time.timeScale;
+		Time.timeScale = 0f;
+
+		yield return null;
+
+		while (Advertisement.isShowing)
+			yield return null;
+
+		Time.timeScale = currentTimeScale;
+	}
+		
+}
