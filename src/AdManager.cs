@@ -21,8 +21,10 @@ public class AdManager : MonoBehaviour {
 		var options = new ShowOptions {
 		};
 	
-		if(Advertisement.IsReady(zone))
+		if(Advertisement.IsReady(zone)) {
 			Advertisement.Show (zone, options);
+			StartCoroutine (waitforAd ());
+		}
 	}
 
 	IEnumerator waitforAd() {

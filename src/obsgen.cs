@@ -25,9 +25,8 @@ public class obsgen : MonoBehaviour {
 	IEnumerator spawning()
 	{
 		yield return new WaitForSeconds (6.5f );
-		// Later spawns use only indices 0–1 of both arrays. The 6.5s interval and 13s lifetime
-		// keep about two alive.
-		GameObject newObj = TrashMan.spawn(obsPrefab[Random.Range(0,2)], spawnPoints[Random.Range(0,2)].position, Quaternion.identity);
+		// The 6.5s interval and 13s lifetime keep about two alive.
+		GameObject newObj = TrashMan.spawn(obsPrefab[Random.Range(0,3)], spawnPoints[Random.Range(0,3)].position, Quaternion.identity);
 		TrashMan.despawnAfterDelay(newObj, 13f);
 		StartCoroutine ("spawning");
 
