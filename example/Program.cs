@@ -184,7 +184,7 @@ public static class Program {
 
 	static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
 
-	public static string Status() =>
+	static string Status() =>
 		$"level {Application.loadedLevel} | z {Levels.player?.transform.position.z} | {Levels.score?.text} | {Levels.timeLeft?.text} | timeScale {Time.timeScale}"
 		+ $" | gameover {Levels.panel?.activeSelf} | coins {Count("coin")} cars {Count("car")} obstacles {Count("obstacle")} backgrounds {Count("background")}"
 		+ $" | road {Levels.road?.material.GetTextureOffset("_MainTex").x} | hint {Levels.hint != null} | ad {Advertisement.isShowing}";

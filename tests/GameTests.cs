@@ -98,6 +98,8 @@ public class GameTests {
 	[Fact]
 	public void LaterObstaclesReachAllThreeLanes() {
 		Road(spawns: true);
+		// Past the opening obstacle, and with no countdown to end the level.
+		Levels.timeLeft.gameObject.SetActive(false);
 		Run("wait 13.1");
 		var lanes = new HashSet<float>();
 		for (int n = 0; n < 4000 && lanes.Count < 3; n++) {
