@@ -82,7 +82,8 @@ public class NewBehaviourScript : MonoBehaviour {
 		}
 
 		score.text = string.Format ("Score: {0}", ++i);
-		Destroy (i_Coin.gameObject);
+		i_Coin.GetComponent<Collider> ().enabled = true;
+		i_Coin.gameObject.SetActive (false);
 	}
 	IEnumerator gameover()
 	{

@@ -118,12 +118,16 @@ public class SwipeMovement : MonoBehaviour
 			}
 		}
 	}
-	//We read the input and move towards our target position in FixedUpdate
+	//We read the input each frame, as each touch phase lasts one frame
+	void Update()
+	{
+		onSwipeInput();
+	}
+	//We move towards our target position in FixedUpdate
 	void FixedUpdate()
 	{
 		// Time.deltaTime inside FixedUpdate is the fixed step, so movespeed is in units per
 		// second.
-		onSwipeInput();
 		transform.position = Vector3.MoveTowards (transform.position, pos, Time.deltaTime * movespeed);
 
 	}

@@ -7,6 +7,8 @@ using UnityEngine;
 public class TrashMan : MonoBehaviour {
 	static TrashMan instance;
 	Dictionary<GameObject, List<GameObject>> pools = new Dictionary<GameObject, List<GameObject>>();
+	// How often each instance was spawned, so a delayed despawn ends only the spawn that asked for it.
+	Dictionary<GameObject, int> spawns = new Dictionary<GameObject, int>();
 
 	// One pool per level, on an object of its own.
 	static TrashMan Instance => instance != null ? instance : instance = new GameObject("TrashMan").AddComponent<TrashMan>();
@@ -20,15 +22,17 @@ public class TrashMan : MonoBehaviour {
 			pools[prefab].Add(obj = Instantiate(prefab));
 		obj.transform.position = position;
 		obj.SetActive(true);
+		Instance.spawns[obj] = Instance.spawns.GetValueOrDefault(obj) + 1;
 		return obj;
 	}
 
-	// Deactivates the object after that many scaled seconds, unless it was destroyed meanwhile.
-	public static void despawnAfterDelay(GameObject obj, float delay) => Instance.StartCoroutine(despawn(obj, delay));
+	// Deactivates the object after that many scaled seconds, unless it was destroyed or given back
+	// and spawned again meanwhile.
+	public static void despawnAfterDelay(GameObject obj, float delay) => Instance.StartCoroutine(despawn(obj, Instance.spawns[obj], delay));
 
-	static IEnumerator despawn(GameObject obj, float delay) {
+	static IEnumerator despawn(GameObject obj, int spawn, float delay) {
 		yield return new WaitForSeconds(delay);
-		if (obj != null)
+		if (obj != null && Instance.spawns[obj] == spawn)
 			obj.SetActive(false);
 	}
 }

@@ -49,6 +49,16 @@ public class GameTests {
 		Assert.Equal(3, Z);
 		Run("swipe 100 0", "wait 1");
 		Assert.Equal(0, Z);
+		// Frames shorter than the fixed step, as at 100 frames a second.
+		foreach (var (dx, z) in new[] { (-100f, 3f), (100f, 0f) }) {
+			foreach (var (phase, x) in new[] { (TouchPhase.Began, 0f), (TouchPhase.Moved, dx), (TouchPhase.Ended, dx) }) {
+				Input.touches = new[] { new Touch { phase = phase, position = new Vector2(x, 0) } };
+				Engine.Frame(0.01f);
+			}
+			Input.touches = new Touch[0];
+			Run("wait 1");
+			Assert.Equal(z, Z);
+		}
 	}
 
 	[Fact]
@@ -61,12 +71,17 @@ public class GameTests {
 	[Fact]
 	public void CoinsFlyToScoreAndCoinsOneAndFourteenSpeedUp() {
 		Road();
-		var coins = Enumerable.Range(0, 14).Select(n => Spawn(Levels.spawners.GetComponent<CoinSpawner>().coinprefab, 2 + n)).ToList();
+		var prefab = Levels.spawners.GetComponent<CoinSpawner>().coinprefab;
+		var coins = Enumerable.Range(0, 14).Select(n => Spawn(prefab, 2 + n)).ToList();
 		Run("wait 8");
 		Assert.Equal("Score: 14", Levels.score.text);
 		Assert.Equal(1.8f, Time.timeScale, 3);
 		Assert.Equal(14, Levels.player.GetComponent<AudioSource>().played.Count);
-		Assert.True(coins.All(c => c == null));
+		// Collected coins go back to the pool, and a reused one scores again.
+		Assert.True(coins.All(c => c != null && !c.activeSelf));
+		Assert.Contains(Spawn(prefab, 2), coins);
+		Run("wait 1");
+		Assert.Equal("Score: 15", Levels.score.text);
 	}
 
 	[Fact]
