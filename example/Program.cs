@@ -145,12 +145,7 @@ public static class Program {
 			switch (word[0]) {
 				case "a": Input.keys.Add(KeyCode.A); Frame(); break;
 				case "d": Input.keys.Add(KeyCode.D); Frame(); break;
-				case "swipe":
-					var moved = new Vector2(float.Parse(word[1]), float.Parse(word[2]));
-					Touch(TouchPhase.Began, new Vector2());
-					Touch(TouchPhase.Moved, moved);
-					Touch(TouchPhase.Ended, moved);
-					break;
+				case "swipe": Swipe(new Vector2(float.Parse(word[1]), float.Parse(word[2]))); break;
 				case "wait":
 					for (var n = Math.Round(double.Parse(word[1]) / 0.02); n > 0; n--)
 						Frame();
@@ -170,14 +165,21 @@ public static class Program {
 		Console.WriteLine(Status());
 	}
 
-	static void Touch(TouchPhase phase, Vector2 position) {
-		Input.touches = new[] { new Touch { phase = phase, position = position } };
-		Frame();
+	// One touch: began, moved by that much, ended, a frame each.
+	public static void Swipe(Vector2 moved, float deltaTime = 0.02f) {
+		Touch(TouchPhase.Began, new Vector2(), deltaTime);
+		Touch(TouchPhase.Moved, moved, deltaTime);
+		Touch(TouchPhase.Ended, moved, deltaTime);
 	}
 
-	// One frame of 0.02 s; keys and touches last that frame.
-	static void Frame() {
-		Engine.Frame(0.02f);
+	static void Touch(TouchPhase phase, Vector2 position, float deltaTime) {
+		Input.touches = new[] { new Touch { phase = phase, position = position } };
+		Frame(deltaTime);
+	}
+
+	// One frame, of 0.02 s unless given; keys and touches last that frame.
+	static void Frame(float deltaTime = 0.02f) {
+		Engine.Frame(deltaTime);
 		Input.keys.Clear();
 		Input.touches = new Touch[0];
 	}

@@ -51,11 +51,7 @@ public class GameTests {
 		Assert.Equal(0, Z);
 		// Frames shorter than the fixed step, as at 100 frames a second.
 		foreach (var (dx, z) in new[] { (-100f, 3f), (100f, 0f) }) {
-			foreach (var (phase, x) in new[] { (TouchPhase.Began, 0f), (TouchPhase.Moved, dx), (TouchPhase.Ended, dx) }) {
-				Input.touches = new[] { new Touch { phase = phase, position = new Vector2(x, 0) } };
-				Engine.Frame(0.01f);
-			}
-			Input.touches = new Touch[0];
+			Program.Swipe(new Vector2(dx, 0), 0.01f);
 			Run("wait 1");
 			Assert.Equal(z, Z);
 		}
