@@ -6,7 +6,7 @@ using UnityEngine.Advertisements;
 
 public class NewBehaviourScript : MonoBehaviour {
 	public Text score;
-	int i;
+	int coinCount;
 	public Vector3 pos;
 	public float Speed;
 	public AudioSource coinsound;
@@ -19,7 +19,7 @@ public class NewBehaviourScript : MonoBehaviour {
 
 
 	void Start () {
-		i = 0;
+		coinCount = 0;
 		// Time.timeScale is global and outlives scene loads, and gameover leaves it at 0, so it is
 		// reset here.
 		Time.timeScale = 1;
@@ -76,12 +76,12 @@ public class NewBehaviourScript : MonoBehaviour {
 			yield return null;
 		}
 		// Checked before the increment, so coins 1, 14, 27 each add 0.4 to timeScale.
-		if(i%13 == 0)
+		if(coinCount%13 == 0)
 		{
 			Time.timeScale += 0.4f;
 		}
 
-		score.text = string.Format ("Score: {0}", ++i);
+		score.text = string.Format ("Score: {0}", ++coinCount);
 		i_Coin.GetComponent<Collider> ().enabled = true;
 		i_Coin.gameObject.SetActive (false);
 	}
