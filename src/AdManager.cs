@@ -18,11 +18,8 @@ public class AdManager : MonoBehaviour {
 
 		if(string.Equals(zone, string.Empty))
 			zone = null;
-		var options = new ShowOptions {
-		};
-	
 		if(Advertisement.IsReady(zone)) {
-			Advertisement.Show (zone, options);
+			Advertisement.Show (zone, new ShowOptions ());
 			StartCoroutine (waitforAd ());
 		}
 	}

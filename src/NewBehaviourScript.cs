@@ -68,8 +68,7 @@ public class NewBehaviourScript : MonoBehaviour {
 		coinsound.PlayOneShot (coin);
 
 		i_Coin.GetComponent<Collider> ().enabled = false;
-		Vector3 relativePos = m_ScoreText.position - i_Coin.position;
-		var coinDir = relativePos.normalized;
+		var coinDir = (m_ScoreText.position - i_Coin.position).normalized;
 		while (Vector3.Distance (i_Coin.position, m_ScoreText.position) > 1f) 
 		{
 		i_Coin.Translate (coinDir * Time.deltaTime * 20);
