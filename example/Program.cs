@@ -184,7 +184,7 @@ public static class Program {
 		Input.touches = new Touch[0];
 	}
 
-	static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
+	public static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
 
 	static string Status() =>
 		$"level {Application.loadedLevel} | z {Levels.player?.transform.position.z} | {Levels.score?.text} | {Levels.timeLeft?.text} | timeScale {Time.timeScale}"

@@ -22,8 +22,6 @@ public class GameTests {
 
 	static float Z => Levels.player.transform.position.z;
 
-	static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
-
 	static GameObject Spawn(GameObject prefab, float x) => TrashMan.spawn(prefab, new Vector3(x, 0, 0), Quaternion.identity);
 
 	[Fact]
@@ -97,12 +95,12 @@ public class GameTests {
 	public void SpawnersSpawnOnTimeAndReuseDespawned() {
 		Road(spawns: true);
 		Run("wait 0.02");
-		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { Count("coin"), Count("car"), Count("obstacle"), Count("background") });
+		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { Program.Count("coin"), Program.Count("car"), Program.Count("obstacle"), Program.Count("background") });
 		Run("wait 7");
-		Assert.Equal(new[] { 4, 2, 2, 2 }, new[] { Count("coin"), Count("car"), Count("obstacle"), Count("background") });
+		Assert.Equal(new[] { 4, 2, 2, 2 }, new[] { Program.Count("coin"), Program.Count("car"), Program.Count("obstacle"), Program.Count("background") });
 		Run("wait 7.5");
 		// Coins of 2 to 14 s are out; the one of 14 s is the one of 0 s again, beside the prefab.
-		Assert.Equal(7, Count("coin"));
+		Assert.Equal(7, Program.Count("coin"));
 		Assert.Equal(8, Engine.objects.Count(o => o.tag == "coin"));
 	}
 
@@ -182,7 +180,7 @@ public class GameTests {
 		Assert.False(Levels.panel.activeSelf);
 		Assert.Equal(new[] { "Score: 0", "Time Left: 60s" }, new[] { Levels.score.text, Levels.timeLeft.text });
 		Assert.Equal(0, Z);
-		Assert.Equal(1, Count("car"));
+		Assert.Equal(1, Program.Count("car"));
 		Run("menu");
 		Assert.Equal(0, Application.loadedLevel);
 	}
